@@ -134,7 +134,7 @@ namespace MacroRailTest
             int target = Description.IndexOf("StackShot");
             if (target >= 0)
             {
-                rbStackShot.Enabled = false;
+                rbUnipolar.Enabled = false;
                 rbBipolarA.Enabled = false;
                 rbBipolarB.Enabled = false;
                 rbServoMotor.Enabled = false;
