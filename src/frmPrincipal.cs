@@ -149,10 +149,15 @@ namespace MacroRailTest
             // In the FTDI library, mode 0x20 drives the CBUS pins. The mask sets them as outputs,
             // and it is applied before the baud rate.
             ftStatus = myFtdiDeviceSS.SetBitMode(0xff, 0x20);
-            ftStatus = myFtdiDeviceSS.SetBaudRate(38400);
+            if (ftStatus == FTDI.FT_STATUS.FT_OK) ftStatus = myFtdiDeviceSS.SetBaudRate(38400);
 
             // Check if the set operation was successful
-            if (ftStatus != FTDI.FT_STATUS.FT_OK) return NOTOK;
+            if (ftStatus != FTDI.FT_STATUS.FT_OK)
+            {
+                myFtdiDeviceSS.Close();
+                myFtdiDeviceSS = null;
+                return NOTOK;
+            }
 
             Log("Open USB port successful");
             Log("Access to FTDI USB Port");
@@ -460,7 +465,12 @@ namespace MacroRailTest
                 {
                     if (myFtdiDevice == null)
                     {
-                        abrirUSB();
+                        // A device that opens but cannot be set up is closed again.
+                        if (abrirUSB() != OK && myFtdiDevice != null)
+                        {
+                            myFtdiDevice.Close();
+                            myFtdiDevice = null;
+                        }
                         if (myFtdiDevice == null) return NOTOK;
                     }
 

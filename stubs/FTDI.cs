@@ -1,7 +1,8 @@
 // Stand-in for the FTDI D2XX driver's managed wrapper and the USB device behind it, which are not
 // on this machine. The environment variable FTDI_DEVICE is the description of the one connected
 // device; unset or empty means no device. Each call that acts on the device prints one line with
-// its bytes in hex on standard output, and the device never sends anything back.
+// its bytes in hex on standard output, and the device never sends anything back. The call named in
+// FTDI_FAIL (for example SetBitMode) is still printed but answers FT_IO_ERROR.
 using System;
 using System.Linq;
 
@@ -9,7 +10,7 @@ namespace FTD2XX_NET
 {
     public class FTDI
     {
-        public enum FT_STATUS { FT_OK, FT_DEVICE_NOT_FOUND }
+        public enum FT_STATUS { FT_OK, FT_DEVICE_NOT_FOUND, FT_IO_ERROR }
         public enum FT_DATA_BITS { FT_BITS_8 = 8 }
         public enum FT_STOP_BITS { FT_STOP_BITS_1 = 0 }
         public enum FT_PARITY { FT_PARITY_NONE = 0 }
@@ -23,7 +24,7 @@ namespace FTD2XX_NET
         private static FT_STATUS Report(string call, params byte[] data)
         {
             Console.WriteLine(string.Join(" ", new[] { "FTDI", call }.Concat(data.Select(b => b.ToString("X2")))));
-            return FT_STATUS.FT_OK;
+            return call == Environment.GetEnvironmentVariable("FTDI_FAIL") ? FT_STATUS.FT_IO_ERROR : FT_STATUS.FT_OK;
         }
 
         public FT_STATUS GetNumberOfDevices(ref UInt32 devcount)

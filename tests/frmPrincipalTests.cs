@@ -131,6 +131,27 @@ namespace MacroRailTest.Tests
         }
 
         [Fact]
+        public void FailedSetupClosesTheDeviceAndSendsNothing()
+        {
+            Environment.SetEnvironmentVariable("FTDI_FAIL", "SetBitMode");
+            try
+            {
+                Abrir("FT232R USB UART");
+                Pasos();
+                Click("btUp");
+                Assert.Equal(new[] { "SetBitMode 0F 01", "Close" }, Sent());
+                Abrir("StackShot");
+                Check("rbStackShot");
+                Click("btUp");
+                Assert.Equal(new[] { "SetBitMode FF 20", "Close" }, Sent());
+                Assert.DoesNotContain("Open USB port successful", Log);
+            }
+            finally { Environment.SetEnvironmentVariable("FTDI_FAIL", null); }
+            Click("btUp");
+            Assert.Equal(new[] { "SetBitMode FF 20", Frame + "00" + Diez }, Sent());
+        }
+
+        [Fact]
         public void NoDeviceLogsAndSendsNothing()
         {
             Abrir(null);
