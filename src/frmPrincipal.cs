@@ -294,12 +294,12 @@ namespace MacroRailTest
         {
             if (!btAntihorario.Checked)
             {
-                MoverMotor(Convert.ToInt32(edNumPasos.Text), 1);
+                MoverMotor(Convert.ToInt32(edNumPasos.Text), movAvanza);
                 Log("Move one step Up");
             }
             else
             {
-                MoverMotor(Convert.ToInt32(edNumPasos.Text), 2);
+                MoverMotor(Convert.ToInt32(edNumPasos.Text), movRetrocede);
                 Log("Move one step Up - Counterclockwise");
             }
         }
@@ -308,12 +308,12 @@ namespace MacroRailTest
         {
             if (!btAntihorario.Checked)
             {
-                MoverMotor(Convert.ToInt32(edNumPasos.Text), 2);
+                MoverMotor(Convert.ToInt32(edNumPasos.Text), movRetrocede);
                 Log("Move one step Down");
             }
             else
             {
-                MoverMotor(Convert.ToInt32(edNumPasos.Text), 1);
+                MoverMotor(Convert.ToInt32(edNumPasos.Text), movAvanza);
                 Log("Move one step Down - Counterclockwise");
             }
         }
@@ -558,22 +558,22 @@ namespace MacroRailTest
             Log("Start automatic test...");
 
             Log("Move 1 step Up...");
-            MoverMotor(1, 1);
+            MoverMotor(1, movAvanza);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 10 step Up...");
-            MoverMotor(10, 1);
+            MoverMotor(10, movAvanza);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 10 step Down...");
-            MoverMotor(10, 2);
+            MoverMotor(10, movRetrocede);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 1 step Down...");
-            MoverMotor(1, 2);
+            MoverMotor(1, movRetrocede);
             Log("Wait 1 second...");
             PausaMS(1000);
 
@@ -581,22 +581,22 @@ namespace MacroRailTest
             PausaMS(1000);
 
             Log("Move 1 step Up...");
-            MoverMotor(1, 2);
+            MoverMotor(1, movRetrocede);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 10 step Up...");
-            MoverMotor(10, 2);
+            MoverMotor(10, movRetrocede);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 10 step Down...");
-            MoverMotor(10, 1);
+            MoverMotor(10, movAvanza);
             Log("Wait 1 second...");
             PausaMS(1000);
 
             Log("Move 1 step Down...");
-            MoverMotor(1, 1);
+            MoverMotor(1, movAvanza);
             Log("Wait 1 second...");
             PausaMS(1000);
             Log("End automatic test...");
