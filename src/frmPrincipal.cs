@@ -131,8 +131,7 @@ namespace MacroRailTest
             ftStatus = myFtdiDeviceSS.GetDescription(out Description);
             // The user controls are locked to rail-controller mode only when the description of
             // device 0 contains this text.
-            int target = Description.IndexOf("StackShot");
-            if (target >= 0)
+            if (Description.IndexOf("StackShot") >= 0)
             {
                 rbUnipolar.Enabled = false;
                 rbBipolarA.Enabled = false;
@@ -167,13 +166,11 @@ namespace MacroRailTest
 
         private int StackShot_Close()
         {
-            FTDI.FT_STATUS ftStatus = FTDI.FT_STATUS.FT_OK;
-
             if (myFtdiDeviceSS != null)
             {
                 // The bit mode is changed before Close so the CBUS pins are left in a set state.
-                ftStatus = myFtdiDeviceSS.SetBitMode(0xF0, 0x20);
-                ftStatus = myFtdiDeviceSS.Close();
+                myFtdiDeviceSS.SetBitMode(0xF0, 0x20);
+                myFtdiDeviceSS.Close();
             }
             return OK;
         }
@@ -257,8 +254,7 @@ namespace MacroRailTest
             // Writing 0 before closing turns all four coil outputs off, so the motor is not left
             // energised.
             outUSBDirecto(0);
-            FTDI.FT_STATUS ftStatus = FTDI.FT_STATUS.FT_OK;
-            ftStatus = myFtdiDevice.Close();
+            myFtdiDevice.Close();
         }
 
 
@@ -355,11 +351,9 @@ namespace MacroRailTest
                 if (myFtdiDeviceSS == null) return NOTOK;
 
                 Byte[] NewCmd = new Byte[13];
-                Byte[] distance = new byte[4];
                 // The step count is sent as a 4-byte single-precision float in machine byte order.
                 // For example, 10 becomes 10.0f, whose four bytes fill frame bytes 8 to 11.
-                float dist = Convert.ToSingle(Pasos);
-                distance = BitConverter.GetBytes(dist);
+                Byte[] distance = BitConverter.GetBytes(Convert.ToSingle(Pasos));
 
 
                 NewCmd[0] = 0x55;
@@ -402,7 +396,7 @@ namespace MacroRailTest
                         bytesToRead = numBytesAvailable;
                         // Set maximum bytes to read per call to 256
                         if (numBytesAvailable > 256)
-                            bytesToRead = (uint)256;
+                            bytesToRead = 256;
                         // Read the data and add the number of bytes read to a counter
                         ftStatus = myFtdiDeviceSS.Read(readData, bytesToRead, ref bytesRead);
                         // Check for error or timeout
@@ -453,7 +447,7 @@ namespace MacroRailTest
                 {
                     if (myFtdiDeviceSS == null)
                     {
-                        int ret = StackShot_Open();
+                        StackShot_Open();
                         // StackShot_Open sets the handle to null on each failure path, so the
                         // handle is checked here rather than its return value.
                         if (myFtdiDeviceSS == null) return NOTOK;
@@ -609,10 +603,9 @@ namespace MacroRailTest
         public void PausaMS(int dblMs)
         {
             Stopwatch stp = new Stopwatch();
-            Double intMsX = dblMs;
             stp.Start();
 
-            while (stp.ElapsedMilliseconds < intMsX)
+            while (stp.ElapsedMilliseconds < dblMs)
             {
                 System.Windows.Forms.Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
