@@ -473,9 +473,9 @@ namespace MacroRailTest
                     byte[] biPasosB1 = new byte[] { 0x0C, 0x0F };
                     byte[] biPasosB2 = new byte[] { 0x06, 0x07 };
                     // The phase count is 4 for unipolar and Bipolar A and 2 for Bipolar B. mIndice
-                    // always runs from 1 to i and indexes the tables as mIndice - 1.
-                    byte i = 4;
-                    if (rbBipolarB.Checked) i = 2;
+                    // always runs from 1 to numFases and indexes the tables as mIndice - 1.
+                    byte numFases = 4;
+                    if (rbBipolarB.Checked) numFases = 2;
                     for (int c = 1; c <= Pasos; c++)
                     {
                         if (Sentido == movRetrocede)
@@ -483,16 +483,16 @@ namespace MacroRailTest
                             // mIndice can also be left at 3 or 4 by a four-phase mode after
                             // switching to Bipolar B, so the upper check pulls it back. For
                             // example, going back from 3 gives 2, and going back from 1 gives 0,
-                            // which wraps to i.
+                            // which wraps to numFases.
                             mIndice -= 1;
-                            if (mIndice <= 0 || mIndice > i) mIndice = i;
+                            if (mIndice <= 0 || mIndice > numFases) mIndice = numFases;
                         }
                         else
                         {
                             // Going forward from the start value 0 gives phase 1. Going forward
-                            // from i wraps to 1, so four forward steps from 4 give 1, 2, 3, 4.
+                            // from numFases wraps to 1, so four forward steps from 4 give 1, 2, 3, 4.
                             mIndice += 1;
-                            if (mIndice > i) mIndice = 1;
+                            if (mIndice > numFases) mIndice = 1;
                         }
 
                         if (rbUnipolar.Checked) outUSBDirecto(uniPasos[mIndice - 1]);
@@ -600,12 +600,12 @@ namespace MacroRailTest
         /// <summary>
         /// Pausa em mS...
         /// </summary>
-        public void PausaMS(int dblMs)
+        public void PausaMS(int ms)
         {
             Stopwatch stp = new Stopwatch();
             stp.Start();
 
-            while (stp.ElapsedMilliseconds < dblMs)
+            while (stp.ElapsedMilliseconds < ms)
             {
                 System.Windows.Forms.Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
